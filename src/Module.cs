@@ -1,6 +1,7 @@
 using Microsoft.VisualC;
 using NewtonWrapper;
 using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
 using System.Security;
 
 /// <summary>
@@ -14,300 +15,407 @@ internal class Module
 	/// PreserveSig passes return values through unchanged instead of translating them as HRESULTs.
 	/// Every extern below is declared the same way.
 	/// </summary>
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonDestroy(NewtonWorld* p0);
 
+	[DllImport("Newton")]
+	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	public unsafe static extern NewtonWorld *NewtonCreate(int p0, int p1);
+
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonUpdate(NewtonWorld* p0, float p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonSetMinimumFrameRate(NewtonWorld* p0, float p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonDestroyAllBodies(NewtonWorld* p0);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern NewtonCollision *NewtonCreateBox(NewtonWorld* p0, float p1, float p2, float p3, float *p4);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern NewtonCollision *NewtonCreateSphere(NewtonWorld* p0, float p1, float p2, float p3, float *p4);
 
+	[DllImport("libc", EntryPoint = "free")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void delete(void* p0);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern NewtonCollision *NewtonCreateCompoundCollision(NewtonWorld* p0, int p1, NewtonCollision** p2);
 
+	[DllImport("libc", EntryPoint = "malloc")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void* @new(uint p0);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonReleaseCollision(NewtonWorld* p0, NewtonCollision* p1);
 
+	[DllImport("Newton")]
+	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	public unsafe static extern NewtonCollision *NewtonCreateTreeCollision(NewtonWorld* p0, void* p1);
+
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonTreeCollisionBeginBuild(NewtonCollision* p0);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonTreeCollisionAddFace(NewtonCollision* p0, int p1, float* p2, int p3, int p4);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonTreeCollisionEndBuild(NewtonCollision* p0, int p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern NewtonBody *NewtonCreateBody(NewtonWorld* p0, NewtonCollision* p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonDestroyBody(NewtonWorld* p0, NewtonBody* p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonBodySetMassMatrix(NewtonBody* p0, float p1, float p2, float p3, float p4);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonBodyGetMassMatrix(NewtonBody* p0, float* p1, float* p2, float* p3, float* p4);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonBodySetMatrix(NewtonBody* p0, float* p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonBodyGetMatrix(NewtonBody* p0, float* p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonBodySetVelocity(NewtonBody* p0, float* p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonBodyGetVelocity(NewtonBody* p0, float* p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonBodySetOmega(NewtonBody* p0, float* p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonBodyGetOmega(NewtonBody* p0, float* p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonBodySetLinearDamping(NewtonBody* p0, float p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern float NewtonBodyGetLinearDamping(NewtonBody* p0);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonBodySetAngularDamping(NewtonBody* p0, float* p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonBodyGetAngularDamping(NewtonBody* p0, float* p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonAddBodyImpulse(NewtonBody* p0, float* p1, float* p2);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonBodySetContinuousCollisionMode(NewtonBody* p0, uint p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonBodySetForce(NewtonBody* p0, float* p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonBodyAddForce(NewtonBody* p0, float* p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonBodySetTorque(NewtonBody* p0, float* p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonBodyAddTorque(NewtonBody* p0, float* p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern NewtonJoint *NewtonConstraintCreateHinge(NewtonWorld* p0, float* p1, float* p2, NewtonBody* p3, NewtonBody* p4);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern float NewtonHingeGetJointAngle(NewtonJoint* p0);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern float NewtonHingeGetJointOmega(NewtonJoint* p0);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonHingeGetJointForce(NewtonJoint* p0, float* p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)] 
 	public unsafe static extern NewtonJoint *NewtonConstraintCreateBall(NewtonWorld* p0, float* p1, NewtonBody* p2, NewtonBody* p3);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonBallSetConeLimits(NewtonJoint* p0, float* p1, float p2, float p3);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonBallGetJointAngle(NewtonJoint* p0, float* p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonBallGetJointOmega(NewtonJoint* p0, float* p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonBallGetJointForce(NewtonJoint* p0, float* p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonWorldFreezeBody(NewtonWorld* p0, NewtonBody* p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonWorldUnfreezeBody(NewtonWorld* p0, NewtonBody* p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonBodySetAutoFreeze(NewtonBody* p0, int p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern int NewtonMaterialGetDefaultGroupID(NewtonWorld* p0);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern int NewtonMaterialCreateGroupID(NewtonWorld* p0);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonMaterialDestroyAllGroupID(NewtonWorld* p0);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonMaterialSetDefaultCollidable(NewtonWorld* p0, int p1, int p2, int p3);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonMaterialSetDefaultFriction(NewtonWorld* p0, int p1, int p2, float p3, float p4);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonMaterialSetDefaultElasticity(NewtonWorld* p0, int p1, int p2, float p3);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonMaterialSetDefaultSoftness(NewtonWorld* p0, int p1, int p2, float p3);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonBodySetMaterialGroupID(NewtonBody* p0, int p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern int NewtonBodyGetMaterialGroupID(NewtonBody* p0);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void* NewtonMaterialGetMaterialPairUserData(NewtonMaterial* p0);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonMaterialDisableContact(NewtonMaterial* p0);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern float NewtonMaterialGetContactNormalSpeed(NewtonMaterial* p0, NewtonContact* p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern float NewtonMaterialGetContactTangentSpeed(NewtonMaterial* p0, NewtonContact* p1, int p2);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonMaterialGetContactPositionAndNormal(NewtonMaterial* p0, float* p1, float* p2);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonMaterialGetContactTangentDirections(NewtonMaterial* p0, float* p1, float* p2);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern uint NewtonMaterialGetBodyCollisionID(NewtonMaterial* p0, NewtonBody* p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern float NewtonCollisionRayCast(NewtonCollision* p0, float* p1, float* p2, float* p3, int* p4);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern NewtonJoint *NewtonConstraintCreateVehicle(NewtonWorld* p0, float* p1, NewtonBody* p2);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern int NewtonVehicleAddTire(NewtonJoint* p0, float* p1, float* p2, float p3, float p4, float p5, float p6, float p7, float p8, void* p9, int p10);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonVehicleReset(NewtonJoint* p0);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonVehicleRemoveTire(NewtonJoint* p0, int p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonVehicleBalanceTires(NewtonJoint* p0, float p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern int NewtonVehicleGetFirstTireID(NewtonJoint* p0);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern int NewtonVehicleGetNextTireID(NewtonJoint* p0, int p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void* NewtonVehicleGetTireUserData(NewtonJoint* p0, int p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonVehicleGetTireMatrix(NewtonJoint* p0, int p1, float* p2);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern float NewtonVehicleGetTireSteerAngle(NewtonJoint* p0, int p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonVehicleSetTireSteerAngle(NewtonJoint* p0, int p1, float p2);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonVehicleSetTireTorque(NewtonJoint* p0, int p1, float p2);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern float NewtonVehicleGetTireOmega(NewtonJoint* p0, int p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern float NewtonVehicleGetTireNormalLoad(NewtonJoint* p0, int p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonVehicleTireSetBrakeAcceleration(NewtonJoint* p0, int p1, float p2, float p3);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern float NewtonVehicleTireCalculateMaxBrakeAcceleration(NewtonJoint* p0, int p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern float NewtonVehicleGetTireLateralSpeed(NewtonJoint* p0, int p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern float NewtonVehicleGetTireLongitudinalSpeed(NewtonJoint* p0, int p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonVehicleSetTireMaxSideSleepSpeed(NewtonJoint* p0, int p1, float p2);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonVehicleSetTireSideSleepCoeficient(NewtonJoint* p0, int p1, float p2);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonVehicleSetTireMaxLongitudinalSlideSpeed(NewtonJoint* p0, int p1, float p2);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonVehicleSetTireLongitudinalSlideCoeficient(NewtonJoint* p0, int p1, float p2);	
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern int NewtonVehicleTireIsAirBorne(NewtonJoint* p0, int p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern int NewtonVehicleTireLostSideGrip(NewtonJoint* p0, int p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern int NewtonVehicleTireLostTraction(NewtonJoint* p0, int p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern NewtonRagDoll *NewtonCreateRagDoll(NewtonWorld* p0);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonDestroyRagDoll(NewtonWorld* p0, NewtonRagDoll* p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonRagDollBegin(NewtonRagDoll* p0);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonRagDollEnd(NewtonRagDoll* p0);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern NewtonRagDollBone *NewtonRagDollAddBone(NewtonRagDoll* p0, NewtonRagDollBone* p1, void* p2, float p3, float* p4, NewtonCollision* p5, float* p6);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void *NewtonRagDollBoneGetUserData(NewtonRagDollBone* p0);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonRagDollBoneSetID(NewtonRagDollBone* p0, int p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern NewtonRagDollBone *NewtonRagDollFindBone(NewtonRagDoll* p0, int p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern NewtonBody *NewtonRagDollBoneGetBody(NewtonRagDollBone* p0);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonRagDollBoneSetLimits(NewtonRagDollBone* p0, float* p1, float p2, float p3, float p4, float* p5, float p6, float p7);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonRagDollBoneGetLocalMatrix(NewtonRagDollBone* p0, float* p1);
 
+	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonRagDollBoneGetGlobalMatrix(NewtonRagDollBone* p0, float* p1);
 
@@ -323,7 +431,7 @@ internal class Module
 		// The cast keeps only the low 32 bits of the pointer value, so the stored user data must
 		// be the same small integer that was used as the table key.
 		int num = (int)Module.NewtonMaterialGetMaterialPairUserData(material);
-		return ((Newton.ContactBegin)Newton.hashContactBegin[num])(material, body0, body1);
+		return ((Newton.ContactBegin)Newton.hashContactBegin[num])((int)material, (int)body0, (int)body1);
 	}
 
 	/// <summary>
@@ -334,7 +442,7 @@ internal class Module
 	public unsafe static int p(NewtonMaterial* material, NewtonContact* contact)
 	{
 		int num = (int)Module.NewtonMaterialGetMaterialPairUserData(material);
-		return ((Newton.ContactProcess)Newton.hashContactProcess[num])(material, contact);
+		return ((Newton.ContactProcess)Newton.hashContactProcess[num])((int)material, (int)contact);
 	}
 
 	/// <summary>
@@ -344,6 +452,6 @@ internal class Module
 	public unsafe static void q(NewtonMaterial* material)
 	{
 		int num = (int)Module.NewtonMaterialGetMaterialPairUserData(material);
-		((Newton.ContactEnd)Newton.hashContactEnd[num])(material);
+		((Newton.ContactEnd)Newton.hashContactEnd[num])((int)material);
 	}
 }

@@ -74,41 +74,40 @@ namespace NewtonWrapper
 		/// </summary>
 		unsafe public static int Create( int malloc, int mfree )
 		{
-			return Module.NewtonCreate( malloc, mfree );
+			return (int)Module.NewtonCreate( malloc, mfree );
 		}
 
 		unsafe public static void Destroy( int world )
 		{
-			Module.NewtonDestroy( world );
+			Module.NewtonDestroy( (NewtonWorld*)world );
 		}
 
 		unsafe public static void Update( int world, float timestep )
 		{
-			Module.NewtonUpdate( world, timestep );
+			Module.NewtonUpdate( (NewtonWorld*)world, timestep );
 		}
 		
 		unsafe public static void SetMinimumFrameRate( int world, float frameRate )
 		{
-			Module.NewtonSetMinimumFrameRate( world, frameRate );
+			Module.NewtonSetMinimumFrameRate( (NewtonWorld*)world, frameRate );
 		}
 
 		unsafe public static void DestroyAllBodies( int world )
 		{
-			Module.NewtonDestroyAllBodies( world );
+			Module.NewtonDestroyAllBodies( (NewtonWorld*)world );
 		}
 
 		unsafe public static int CreateCompoundCollision( int world, int cnt, int[] list )
 		{
 			// The engine takes an array of collision pointers, so the managed handles are copied
-			// into a native buffer. cnt << 2 sizes it at 4 bytes per pointer, which holds only
-			// while pointers are 32 bits wide; 3 shapes give 12 bytes. cnt must not exceed
-			// list.Length.
-			NewtonCollision** newtonCollision = (NewtonCollision**)Module.@new( (uint)(cnt << 2) );
+			// into a native buffer sized at one pointer per shape, 8 bytes each on a 64-bit
+			// machine. cnt must not exceed list.Length.
+			NewtonCollision** newtonCollision = (NewtonCollision**)Module.@new( (uint)(cnt * sizeof( NewtonCollision* )) );
 			
 			for( int i = 0; i < cnt; ++i )
 				newtonCollision[i] = (NewtonCollision*)list[i];
 
-			int res = (int)Module.NewtonCreateCompoundCollision( world, cnt, newtonCollision );
+			int res = (int)Module.NewtonCreateCompoundCollision( (NewtonWorld*)world, cnt, newtonCollision );
 
 			// The buffer is freed as soon as the call returns, so the engine must take what it
 			// needs from the array during the call.
@@ -119,7 +118,7 @@ namespace NewtonWrapper
 
 		unsafe public static void ReleaseCollision( int world, int collision )
 		{
-			Module.NewtonReleaseCollision( world, (NewtonCollision*)collision );
+			Module.NewtonReleaseCollision( (NewtonWorld*)world, (NewtonCollision*)collision );
 		}
 
 		unsafe public static int CreateTreeCollision( int world, int userCallback )
@@ -128,7 +127,7 @@ namespace NewtonWrapper
 						
 			// The userCallback argument is never passed on, so the engine always gets a null
 			// callback pointer.
-			return (int)Module.NewtonCreateTreeCollision( world, (void*)cs );
+			return (int)Module.NewtonCreateTreeCollision( (NewtonWorld*)world, (void*)cs );
 		}
 
 		unsafe public static void TreeCollisionBeginBuild( int treeCollision )
@@ -157,12 +156,12 @@ namespace NewtonWrapper
 
 		unsafe public static int CreateBody( int world, int collision )
 		{
-			return (int)Module.NewtonCreateBody( world, (NewtonCollision*)collision );
+			return (int)Module.NewtonCreateBody( (NewtonWorld*)world, (NewtonCollision*)collision );
 		}
 
 		unsafe public static void DestroyBody( int newtonWorld, int body )
 		{
-			Module.NewtonDestroyBody( newtonWorld, (NewtonBody*)body );
+			Module.NewtonDestroyBody( (NewtonWorld*)newtonWorld, (NewtonBody*)body );
 		}
 
 		unsafe public static void BodySetMassMatrix( int body, float mass, float Ixx, float Iyy, float Izz )
@@ -303,12 +302,12 @@ namespace NewtonWrapper
 
 		unsafe public static float MaterialGetContactNormalSpeed( int material, int contact )
 		{
-			return Module.NewtonMaterialGetContactNormalSpeed( (NewtonMaterial*)material, contact );
+			return Module.NewtonMaterialGetContactNormalSpeed( (NewtonMaterial*)material, (NewtonContact*)contact );
 		}
 
 		unsafe public static float MaterialGetContactTangentSpeed( int material, int contact, int index )
 		{
-			return Module.NewtonMaterialGetContactTangentSpeed( (NewtonMaterial*)material, contact, index );
+			return Module.NewtonMaterialGetContactTangentSpeed( (NewtonMaterial*)material, (NewtonContact*)contact, index );
 		}
 
 		unsafe public static void MaterialGetContactPositionAndNormal( int material, float* position, float* normal )
@@ -328,116 +327,116 @@ namespace NewtonWrapper
 				
 		unsafe public static void VehicleReset( int vehicle )
 		{
-			Module.NewtonVehicleReset( (NewtonVehicleBase*)vehicle );
+			Module.NewtonVehicleReset( (NewtonJoint*)vehicle );
 		}
 
 		unsafe public static void VehicleRemoveTire( int vehicle, int tireIndex )
 		{
-			Module.NewtonVehicleRemoveTire( (NewtonVehicleBase*)vehicle, tireIndex );
+			Module.NewtonVehicleRemoveTire( (NewtonJoint*)vehicle, tireIndex );
 		}
 
 		unsafe public static void VehicleBalanceTires( int vehicle, float gravityMag )
 		{
-			Module.NewtonVehicleBalanceTires( (NewtonVehicleBase*)vehicle, gravityMag );
+			Module.NewtonVehicleBalanceTires( (NewtonJoint*)vehicle, gravityMag );
 		}
 
 		unsafe public static int VehicleGetFirstTireID( int vehicle )
 		{
-			// Tire IDs are native pointers cast to int, and the enumeration continues through
+			// Tire IDs are the engine's int ids, and the enumeration continues through
 			// VehicleGetNextTireID.
-			return (int)Module.NewtonVehicleGetFirstTireID( (NewtonVehicleBase*)vehicle );
+			return (int)Module.NewtonVehicleGetFirstTireID( (NewtonJoint*)vehicle );
 		}
 
 		unsafe public static int VehicleGetNextTireID( int vehicle, int tireId )
 		{
-			return (int)Module.NewtonVehicleGetNextTireID( (NewtonVehicleBase*)vehicle, (NewtonVehicleTire*)tireId );
+			return (int)Module.NewtonVehicleGetNextTireID( (NewtonJoint*)vehicle, tireId );
 		}
 
 		unsafe public static int VehicleGetTireUserData( int vehicle, int tireId )
 		{
-			return (int)Module.NewtonVehicleGetTireUserData( (NewtonVehicleBase*)vehicle, (NewtonVehicleTire*)tireId );
+			return (int)Module.NewtonVehicleGetTireUserData( (NewtonJoint*)vehicle, tireId );
 		}
 		
 		unsafe public static float VehicleGetTireSteerAngle( int vehicle, int tireId )
 		{
-			return Module.NewtonVehicleGetTireSteerAngle( (NewtonVehicleBase*)vehicle, (NewtonVehicleTire*)tireId );
+			return Module.NewtonVehicleGetTireSteerAngle( (NewtonJoint*)vehicle, tireId );
 		}
 		
 		unsafe public static void VehicleSetTireSteerAngle( int vehicle, int tireId, float angle )
 		{
-			Module.NewtonVehicleSetTireSteerAngle( (NewtonVehicleBase*)vehicle, (NewtonVehicleTire*)tireId, angle );
+			Module.NewtonVehicleSetTireSteerAngle( (NewtonJoint*)vehicle, tireId, angle );
 		}
 
 		unsafe public static void VehicleSetTireTorque( int vehicle, int tireId, float torque )
 		{
-			Module.NewtonVehicleSetTireTorque( (NewtonVehicleBase*)vehicle, (NewtonVehicleTire*)tireId, torque );
+			Module.NewtonVehicleSetTireTorque( (NewtonJoint*)vehicle, tireId, torque );
 		}
 		
 		unsafe public static float VehicleGetTireOmega( int vehicle, int tireId )
 		{
-			return Module.NewtonVehicleGetTireOmega( (NewtonVehicleBase*)vehicle, (NewtonVehicleTire*)tireId );
+			return Module.NewtonVehicleGetTireOmega( (NewtonJoint*)vehicle, tireId );
 		}
 		
 		unsafe public static float VehicleGetTireNormalLoad( int vehicle, int tireId )
 		{
-			return Module.NewtonVehicleGetTireNormalLoad( (NewtonVehicleBase*)vehicle, (NewtonVehicleTire*)tireId );
+			return Module.NewtonVehicleGetTireNormalLoad( (NewtonJoint*)vehicle, tireId );
 		}
 
 		unsafe public static void VehicleTireSetBrakeAcceleration( int vehicle, int tireId, float acceleration, float maxFrictionTorque )
 		{
-			Module.NewtonVehicleTireSetBrakeAcceleration( (NewtonVehicleBase*)vehicle, (NewtonVehicleTire*)tireId, acceleration, maxFrictionTorque );
+			Module.NewtonVehicleTireSetBrakeAcceleration( (NewtonJoint*)vehicle, tireId, acceleration, maxFrictionTorque );
 		}
 
 		unsafe public static float VehicleTireCalculateMaxBrakeAcceleration( int vehicle, int tireId )
 		{
-			return Module.NewtonVehicleTireCalculateMaxBrakeAcceleration( (NewtonVehicleBase*)vehicle, (NewtonVehicleTire*)tireId );
+			return Module.NewtonVehicleTireCalculateMaxBrakeAcceleration( (NewtonJoint*)vehicle, tireId );
 		}
 
 		unsafe public static float VehicleGetTireLateralSpeed( int vehicle, int tireId )
 		{
-			return Module.NewtonVehicleGetTireLateralSpeed( (NewtonVehicleBase*)vehicle, (NewtonVehicleTire*)tireId );
+			return Module.NewtonVehicleGetTireLateralSpeed( (NewtonJoint*)vehicle, tireId );
 		}
 
 		unsafe public static float VehicleGetTireLongitudinalSpeed( int vehicle, int tireId )
 		{
-			return Module.NewtonVehicleGetTireLongitudinalSpeed( (NewtonVehicleBase*)vehicle, (NewtonVehicleTire*)tireId );
+			return Module.NewtonVehicleGetTireLongitudinalSpeed( (NewtonJoint*)vehicle, tireId );
 		}
 
 		unsafe public static void VehicleSetTireMaxSideSleepSpeed( int vehicle, int tireId, float speed )
 		{
-			Module.NewtonVehicleSetTireMaxSideSleepSpeed( (NewtonVehicleBase*)vehicle, (NewtonVehicleTire*)tireId, speed );
+			Module.NewtonVehicleSetTireMaxSideSleepSpeed( (NewtonJoint*)vehicle, tireId, speed );
 		}
 
 		unsafe public static void VehicleSetTireSideSleepCoeficient( int vehicle, int tireId, float coeficient )
 		{
-			Module.NewtonVehicleSetTireSideSleepCoeficient( (NewtonVehicleBase*)vehicle, (NewtonVehicleTire*)tireId, coeficient );
+			Module.NewtonVehicleSetTireSideSleepCoeficient( (NewtonJoint*)vehicle, tireId, coeficient );
 		}
 
 		unsafe public static void VehicleSetTireMaxLongitudinalSlideSpeed( int vehicle, int tireId, float speed )
 		{
-			Module.NewtonVehicleSetTireMaxLongitudinalSlideSpeed( (NewtonVehicleBase*)vehicle, (NewtonVehicleTire*)tireId, speed );
+			Module.NewtonVehicleSetTireMaxLongitudinalSlideSpeed( (NewtonJoint*)vehicle, tireId, speed );
 		}
 
 		unsafe public static void VehicleSetTireLongitudinalSlideCoeficient( int vehicle, int tireId, float coeficient )
 		{
-			Module.NewtonVehicleSetTireLongitudinalSlideCoeficient( (NewtonVehicleBase*)vehicle, (NewtonVehicleTire*)tireId, coeficient );
+			Module.NewtonVehicleSetTireLongitudinalSlideCoeficient( (NewtonJoint*)vehicle, tireId, coeficient );
 		}
 
 		unsafe public bool VehicleTireIsAirBorne( int vehicle, int tireId )
 		{
 			// Any nonzero result from the engine counts as true. Unlike the wrappers around it,
 			// this method is an instance member, so callers need a Newton object to use it.
-			return Module.NewtonVehicleTireIsAirBorne( (NewtonVehicleBase*)vehicle, (NewtonVehicleTire*)tireId ) == 0 ? false : true;
+			return Module.NewtonVehicleTireIsAirBorne( (NewtonJoint*)vehicle, tireId ) == 0 ? false : true;
 		}
 
 		unsafe public bool VehicleTireLostSideGrip( int vehicle, int tireId )
 		{
-			return Module.NewtonVehicleTireLostSideGrip( (NewtonVehicleBase*)vehicle, (NewtonVehicleTire*)tireId ) == 0 ? false : true;
+			return Module.NewtonVehicleTireLostSideGrip( (NewtonJoint*)vehicle, tireId ) == 0 ? false : true;
 		}
 
 		unsafe public bool VehicleTireLostTraction( int vehicle, int tireId )
 		{
-			return Module.NewtonVehicleTireLostTraction( (NewtonVehicleBase*)vehicle, (NewtonVehicleTire*)tireId ) == 0 ? false : true;
+			return Module.NewtonVehicleTireLostTraction( (NewtonJoint*)vehicle, tireId ) == 0 ? false : true;
 		}
 
 		unsafe public static int CreateRagDoll( int world )

@@ -1,0 +1,286 @@
+/*
+ * Stand-in for the Newton physics engine's C library, which no registry serves. It is built by gcc into
+ * libNewton.so beside the test and example binaries so that NewtonWrapper.dll can run; it is not the
+ * engine. It exports only the entry points that the wrapper calls, with the signatures that Module
+ * declares, keeps what it is handed, answers from that and moves no body.
+ * Every object it hands back is a small positive integer from one counter shared by all kinds, cast to
+ * the pointer type, since the wrapper keeps each handle in an int.
+ */
+#include <float.h>
+#include <math.h>
+#include <stdint.h>
+#include <stdlib.h>
+#include <string.h>
+
+enum { WORLD = 1, SHAPE, BODY, PAIR, CONTACT, HINGE, VEHICLE, TIRE, RAGDOLL, BONE };
+
+#define H( p ) ( (int)(intptr_t)( p ) )
+#define P( h ) ( (void *)(intptr_t)( h ) )
+
+/* The head of every object: its kind, its handle and the world it lives in. */
+typedef struct { int kind, id, world; } Obj;
+
+typedef struct { Obj o; float minFrameRate, lastStep; int groups; } World;
+typedef struct { int count, attribute; float *vertex, box[6]; } Face;
+typedef struct { Obj o; int refs, building, faceCount, childCount, *children; Face *faces; } Shape;
+typedef struct { Obj o; int shape, group, frozen, autoFreeze; unsigned continuous; float mass, inertia[3], linearDamping, matrix[16], velocity[3], omega[3]; } Body;
+
+static Obj **objects;
+static int counter;
+
+static const float identity[16] = { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1 };
+
+/* Makes a zeroed object of the given kind and hands it the next handle. */
+static void *make( size_t size, int kind, int world )
+{
+	Obj *o = calloc( 1, size );
+	objects = realloc( objects, ( counter + 2 ) * sizeof *objects );
+	objects[++counter] = o;
+	o->kind = kind;
+	o->id = counter;
+	o->world = world;
+	return o;
+}
+
+/* The live object behind a handle, or NULL where the handle is of another kind or freed. */
+static void *get( int h, int kind )
+{
+	return h > 0 && h <= counter && objects[h] && objects[h]->kind == kind ? objects[h] : NULL;
+}
+
+/* The handle of the next live object of a kind after handle h, in the order they were made, whose
+   world is world; 0 after the last. */
+static int next( int h, int kind, int world )
+{
+	while( ++h <= counter )
+		if( get( h, kind ) && objects[h]->world == world )
+			return h;
+	return 0;
+}
+
+static void forget( void *o )
+{
+	objects[( (Obj *)o )->id] = NULL;
+	free( o );
+}
+
+static void freeShape( Shape *s, int releaseChildren );
+
+static void releaseShape( int h )
+{
+	Shape *s = get( h, SHAPE );
+	if( s && --s->refs == 0 )
+		freeShape( s, 1 );
+}
+
+static void freeShape( Shape *s, int releaseChildren )
+{
+	for( int i = 0; i < s->faceCount; ++i )
+		free( s->faces[i].vertex );
+	for( int i = 0; releaseChildren && i < s->childCount; ++i )
+		releaseShape( s->children[i] );
+	free( s->faces );
+	free( s->children );
+	forget( s );
+}
+
+/* Widens box (min xyz, max xyz) to hold other. */
+static void grow( float *box, const float *other )
+{
+	for( int k = 0; k < 3; ++k ) {
+		box[k] = fminf( box[k], other[k] );
+		box[k + 3] = fmaxf( box[k + 3], other[k + 3] );
+	}
+}
+
+/* A shape's box: its faces' boxes and its children's; empty where it has neither. */
+static void shapeBox( Shape *s, float *box )
+{
+	float child[6];
+	box[0] = box[1] = box[2] = FLT_MAX;
+	box[3] = box[4] = box[5] = -FLT_MAX;
+	for( int i = 0; s && i < s->faceCount; ++i )
+		grow( box, s->faces[i].box );
+	for( int i = 0; s && i < s->childCount; ++i ) {
+		shapeBox( get( s->children[i], SHAPE ), child );
+		grow( box, child );
+	}
+}
+
+static Shape *newShape( int world )
+{
+	Shape *s = make( sizeof( Shape ), SHAPE, world );
+	s->refs = 1;
+	return s;
+}
+
+static Body *newBody( int world, int shape )
+{
+	Body *b = make( sizeof( Body ), BODY, world );
+	Shape *s = get( shape, SHAPE );
+	if( s )
+		s->refs++;
+	b->shape = shape;
+	memcpy( b->matrix, identity, sizeof identity );
+	return b;
+}
+
+static void destroyBody( Body *b )
+{
+	releaseShape( b->shape );
+	forget( b );
+}
+
+void *NewtonCreate( int allocator, int deallocator )
+{
+	World *w = make( sizeof( World ), WORLD, 0 );
+	w->o.world = w->o.id;
+	w->minFrameRate = 60;
+	return P( w->o.id );
+}
+
+/* Frees the world and every object made in it; they all go, so no reference is counted down. */
+void NewtonDestroy( void *world )
+{
+	for( int h = 1; h <= counter; ++h ) {
+		Obj *o = objects[h];
+		if( !o || o->world != H( world ) )
+			continue;
+		if( o->kind == SHAPE )
+			freeShape( (Shape *)o, 0 );
+		else
+			forget( o );
+	}
+}
+
+void NewtonSetMinimumFrameRate( void *world, float frameRate )
+{
+	( (World *)get( H( world ), WORLD ) )->minFrameRate = frameRate;
+}
+
+void NewtonUpdate( void *world, float timestep )
+{
+}
+
+void NewtonDestroyAllBodies( void *world )
+{
+	for( int h = next( 0, BODY, H( world ) ); h; h = next( h, BODY, H( world ) ) )
+		destroyBody( get( h, BODY ) );
+}
+
+void *NewtonCreateTreeCollision( void *world, void *callback )
+{
+	return P( newShape( H( world ) )->o.id );
+}
+
+void NewtonTreeCollisionBeginBuild( void *tree )
+{
+	Shape *s = get( H( tree ), SHAPE );
+	for( int i = 0; i < s->faceCount; ++i )
+		free( s->faces[i].vertex );
+	s->faceCount = 0;
+	s->building = 1;
+}
+
+void NewtonTreeCollisionAddFace( void *tree, int vertexCount, float *vertex, int strideInBytes, int faceAttribute )
+{
+	Shape *s = get( H( tree ), SHAPE );
+	if( !s->building )
+		return;
+	s->faces = realloc( s->faces, ( s->faceCount + 1 ) * sizeof( Face ) );
+	Face *f = &s->faces[s->faceCount++];
+	f->count = vertexCount;
+	f->attribute = faceAttribute;
+	f->vertex = malloc( vertexCount * 3 * sizeof( float ) );
+	f->box[0] = f->box[1] = f->box[2] = FLT_MAX;
+	f->box[3] = f->box[4] = f->box[5] = -FLT_MAX;
+	for( int i = 0; i < vertexCount; ++i ) {
+		float *v = f->vertex + i * 3;
+		memcpy( v, (char *)vertex + i * strideInBytes, 3 * sizeof( float ) );
+		float point[6] = { v[0], v[1], v[2], v[0], v[1], v[2] };
+		grow( f->box, point );
+	}
+}
+
+void NewtonTreeCollisionEndBuild( void *tree, int optimize )
+{
+	( (Shape *)get( H( tree ), SHAPE ) )->building = 0;
+}
+
+/* A compound holds a reference on each child, so its children live while it does. */
+void *NewtonCreateCompoundCollision( void *world, int count, void **array )
+{
+	Shape *s = newShape( H( world ) );
+	s->children = malloc( count * sizeof( int ) );
+	for( int i = 0; i < count; ++i ) {
+		Shape *child = get( H( array[i] ), SHAPE );
+		if( !child )
+			continue;
+		child->refs++;
+		s->children[s->childCount++] = child->o.id;
+	}
+	return P( s->o.id );
+}
+
+void NewtonReleaseCollision( void *world, void *collision )
+{
+	releaseShape( H( collision ) );
+}
+
+void *NewtonCreateBody( void *world, void *collision )
+{
+	return P( newBody( H( world ), H( collision ) )->o.id );
+}
+
+void NewtonDestroyBody( void *world, void *body )
+{
+	destroyBody( get( H( body ), BODY ) );
+}
+
+void NewtonBodySetMassMatrix( void *body, float mass, float Ixx, float Iyy, float Izz )
+{
+	Body *b = get( H( body ), BODY );
+	b->mass = mass;
+	b->inertia[0] = Ixx;
+	b->inertia[1] = Iyy;
+	b->inertia[2] = Izz;
+}
+
+void NewtonBodyGetMassMatrix( void *body, float *mass, float *Ixx, float *Iyy, float *Izz )
+{
+	Body *b = get( H( body ), BODY );
+	*mass = b->mass;
+	*Ixx = b->inertia[0];
+	*Iyy = b->inertia[1];
+	*Izz = b->inertia[2];
+}
+
+void NewtonBodySetLinearDamping( void *body, float linearDamping )
+{
+	( (Body *)get( H( body ), BODY ) )->linearDamping = linearDamping;
+}
+
+float NewtonBodyGetLinearDamping( void *body )
+{
+	return ( (Body *)get( H( body ), BODY ) )->linearDamping;
+}
+
+void NewtonBodySetContinuousCollisionMode( void *body, unsigned state )
+{
+	( (Body *)get( H( body ), BODY ) )->continuous = state;
+}
+
+void NewtonWorldFreezeBody( void *world, void *body )
+{
+	( (Body *)get( H( body ), BODY ) )->frozen = 1;
+}
+
+void NewtonWorldUnfreezeBody( void *world, void *body )
+{
+	( (Body *)get( H( body ), BODY ) )->frozen = 0;
+}
+
+void NewtonBodySetAutoFreeze( void *body, int state )
+{
+	( (Body *)get( H( body ), BODY ) )->autoFreeze = state;
+}
