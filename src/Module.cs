@@ -245,6 +245,10 @@ internal class Module
 
 	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	public unsafe static extern void NewtonMaterialSetCollisionCallback(NewtonWorld* p0, int p1, int p2, void* p3, ContactBeginCallback p4, ContactProcessCallback p5, ContactEndCallback p6);
+
+	[DllImport("Newton")]
+	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonMaterialDisableContact(NewtonMaterial* p0);
 
 	[DllImport("Newton")]
@@ -418,6 +422,17 @@ internal class Module
 	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void NewtonRagDollBoneGetGlobalMatrix(NewtonRagDollBone* p0, float* p1);
+
+	/// <summary>
+	/// The native forms of o, p and q. One delegate of each is kept in a static field for as long as
+	/// the program runs, so the function pointer that the engine holds stays valid.
+	/// </summary>
+	public unsafe delegate int ContactBeginCallback(NewtonMaterial* material, NewtonBody* body0, NewtonBody* body1);
+	public unsafe delegate int ContactProcessCallback(NewtonMaterial* material, NewtonContact* contact);
+	public unsafe delegate void ContactEndCallback(NewtonMaterial* material);
+	public unsafe static ContactBeginCallback contactBegin = new ContactBeginCallback(o);
+	public unsafe static ContactProcessCallback contactProcess = new ContactProcessCallback(p);
+	public unsafe static ContactEndCallback contactEnd = new ContactEndCallback(q);
 
 	/// <summary>
 	/// Contact begin callback for the engine. The pair's user data is read as an int key into the

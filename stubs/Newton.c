@@ -24,6 +24,12 @@ typedef struct { Obj o; float minFrameRate, lastStep; int groups; } World;
 typedef struct { int count, attribute; float *vertex, box[6]; } Face;
 typedef struct { Obj o; int refs, building, faceCount, childCount, *children; Face *faces; } Shape;
 typedef struct { Obj o; int shape, group, frozen, autoFreeze; unsigned continuous; float mass, inertia[3], linearDamping, matrix[16], velocity[3], omega[3]; } Body;
+typedef int ( *BeginCallback )( void *material, void *body0, void *body1 );
+typedef int ( *ProcessCallback )( void *material, void *contact );
+typedef void ( *EndCallback )( void *material );
+/* The settings of two material groups, and the contact that their callbacks are handed. */
+typedef struct { Obj o; int id0, id1, collidable, contact; float staticFriction, kineticFriction, elasticity, softness; void *userData; BeginCallback begin; ProcessCallback process; EndCallback end; } Pair;
+typedef struct { Obj o; int body0, body1, rejected; float position[3], normal[3], dir0[3], dir1[3]; } Contact;
 
 static Obj **objects;
 static int counter;
@@ -125,6 +131,70 @@ static Body *newBody( int world, int shape )
 	return b;
 }
 
+/* The body's box: its shape's box moved by the body's position. */
+static void bodyBox( Body *b, float *box )
+{
+	shapeBox( get( b->shape, SHAPE ), box );
+	for( int k = 0; k < 6; ++k )
+		box[k] += b->matrix[12 + k % 3];
+}
+
+/* The settings of two groups, the same for (id0, id1) and (id1, id0); made, collidable, where asked. */
+static Pair *pair( int world, int id0, int id1, int create )
+{
+	for( int h = next( 0, PAIR, world ); h; h = next( h, PAIR, world ) ) {
+		Pair *p = get( h, PAIR );
+		if( ( p->id0 == id0 && p->id1 == id1 ) || ( p->id0 == id1 && p->id1 == id0 ) )
+			return p;
+	}
+	if( !create )
+		return NULL;
+	Pair *p = make( sizeof( Pair ), PAIR, world );
+	p->id0 = id0;
+	p->id1 = id1;
+	p->collidable = 1;
+	return p;
+}
+
+/* Hands each two bodies whose boxes overlap or touch, in the order they were made, to their pair's
+   callbacks, with one contact at the centre of the overlap. */
+static void contacts( int world )
+{
+	for( int i = next( 0, BODY, world ); i; i = next( i, BODY, world ) )
+		for( int j = next( i, BODY, world ); j && get( i, BODY ); j = next( j, BODY, world ) ) {
+			Body *a = get( i, BODY ), *b = get( j, BODY );
+			float boxA[6], boxB[6], low[3], high[3];
+			int touch = 1, thin = 0;
+			if( ( a->frozen && b->frozen ) || ( a->mass == 0 && b->mass == 0 ) )
+				continue;
+			bodyBox( a, boxA );
+			bodyBox( b, boxB );
+			for( int k = 0; k < 3; ++k ) {
+				low[k] = fmaxf( boxA[k], boxB[k] );
+				high[k] = fminf( boxA[k + 3], boxB[k + 3] );
+				touch = touch && low[k] <= high[k];
+				if( high[k] - low[k] < high[thin] - low[thin] )
+					thin = k;
+			}
+			Pair *p = pair( world, a->group, b->group, 0 );
+			if( !touch || !p || !p->collidable || !p->begin )
+				continue;
+			Contact *c = make( sizeof( Contact ), CONTACT, world );
+			c->body0 = i;
+			c->body1 = j;
+			for( int k = 0; k < 3; ++k )
+				c->position[k] = ( low[k] + high[k] ) / 2;
+			c->normal[thin] = boxA[thin] + boxA[thin + 3] >= boxB[thin] + boxB[thin + 3] ? 1 : -1;
+			c->dir0[( thin + 1 ) % 3] = 1;
+			c->dir1[( thin + 2 ) % 3] = 1;
+			p->contact = c->o.id;
+			if( p->begin( P( p->o.id ), P( i ), P( j ) ) )
+				p->process( P( p->o.id ), P( c->o.id ) );
+			p->end( P( p->o.id ) );
+			forget( c );
+		}
+}
+
 static void destroyBody( Body *b )
 {
 	releaseShape( b->shape );
@@ -158,8 +228,17 @@ void NewtonSetMinimumFrameRate( void *world, float frameRate )
 	( (World *)get( H( world ), WORLD ) )->minFrameRate = frameRate;
 }
 
+/* Steps the world in equal substeps, none longer than 1 / the minimum frame rate. */
 void NewtonUpdate( void *world, float timestep )
 {
+	World *w = get( H( world ), WORLD );
+	int steps = (int)ceilf( timestep * w->minFrameRate - 1e-3f );
+	if( steps < 1 )
+		steps = 1;
+	for( int i = 0; i < steps; ++i ) {
+		contacts( H( world ) );
+		w->lastStep = timestep / steps;
+	}
 }
 
 void NewtonDestroyAllBodies( void *world )
@@ -283,4 +362,142 @@ void NewtonWorldUnfreezeBody( void *world, void *body )
 void NewtonBodySetAutoFreeze( void *body, int state )
 {
 	( (Body *)get( H( body ), BODY ) )->autoFreeze = state;
+}
+
+int NewtonMaterialGetDefaultGroupID( void *world )
+{
+	return 0;
+}
+
+int NewtonMaterialCreateGroupID( void *world )
+{
+	return ++( (World *)get( H( world ), WORLD ) )->groups;
+}
+
+/* Leaves only the default group and forgets every pair's settings. */
+void NewtonMaterialDestroyAllGroupID( void *world )
+{
+	( (World *)get( H( world ), WORLD ) )->groups = 0;
+	for( int h = next( 0, PAIR, H( world ) ); h; h = next( h, PAIR, H( world ) ) )
+		forget( objects[h] );
+}
+
+void NewtonMaterialSetDefaultCollidable( void *world, int id0, int id1, int state )
+{
+	pair( H( world ), id0, id1, 1 )->collidable = state;
+}
+
+void NewtonMaterialSetDefaultFriction( void *world, int id0, int id1, float staticFriction, float kineticFriction )
+{
+	Pair *p = pair( H( world ), id0, id1, 1 );
+	p->staticFriction = staticFriction;
+	p->kineticFriction = kineticFriction;
+}
+
+void NewtonMaterialSetDefaultElasticity( void *world, int id0, int id1, float elasticCoef )
+{
+	pair( H( world ), id0, id1, 1 )->elasticity = elasticCoef;
+}
+
+void NewtonMaterialSetDefaultSoftness( void *world, int id0, int id1, float softnessCoef )
+{
+	pair( H( world ), id0, id1, 1 )->softness = softnessCoef;
+}
+
+void NewtonMaterialSetCollisionCallback( void *world, int id0, int id1, void *userData, BeginCallback begin, ProcessCallback process, EndCallback end )
+{
+	Pair *p = pair( H( world ), id0, id1, 1 );
+	p->userData = userData;
+	p->begin = begin;
+	p->process = process;
+	p->end = end;
+}
+
+void NewtonBodySetMaterialGroupID( void *body, int id )
+{
+	( (Body *)get( H( body ), BODY ) )->group = id;
+}
+
+int NewtonBodyGetMaterialGroupID( void *body )
+{
+	return ( (Body *)get( H( body ), BODY ) )->group;
+}
+
+void *NewtonMaterialGetMaterialPairUserData( void *material )
+{
+	return ( (Pair *)get( H( material ), PAIR ) )->userData;
+}
+
+/* The contact that a material's callbacks are handling now. */
+static Contact *contactOf( void *material )
+{
+	return get( ( (Pair *)get( H( material ), PAIR ) )->contact, CONTACT );
+}
+
+void NewtonMaterialDisableContact( void *material )
+{
+	contactOf( material )->rejected = 1;
+}
+
+/* The speed of body0 against body1 along a direction. */
+static float speedAlong( Contact *c, const float *direction )
+{
+	Body *a = get( c->body0, BODY ), *b = get( c->body1, BODY );
+	float speed = 0;
+	for( int k = 0; k < 3; ++k )
+		speed += ( a->velocity[k] - b->velocity[k] ) * direction[k];
+	return speed;
+}
+
+float NewtonMaterialGetContactNormalSpeed( void *material, void *contact )
+{
+	Contact *c = get( H( contact ), CONTACT );
+	return speedAlong( c, c->normal );
+}
+
+float NewtonMaterialGetContactTangentSpeed( void *material, void *contact, int index )
+{
+	Contact *c = get( H( contact ), CONTACT );
+	return speedAlong( c, index ? c->dir1 : c->dir0 );
+}
+
+void NewtonMaterialGetContactPositionAndNormal( void *material, float *position, float *normal )
+{
+	Contact *c = contactOf( material );
+	memcpy( position, c->position, sizeof c->position );
+	memcpy( normal, c->normal, sizeof c->normal );
+}
+
+void NewtonMaterialGetContactTangentDirections( void *material, float *dir0, float *dir1 )
+{
+	Contact *c = contactOf( material );
+	memcpy( dir0, c->dir0, sizeof c->dir0 );
+	memcpy( dir1, c->dir1, sizeof c->dir1 );
+}
+
+/* Finds the shape's first face whose box, moved by offset, holds point, searching a compound's
+   children in order, and gives its attribute. */
+static int faceAt( Shape *s, const float *offset, const float *point, unsigned *attribute )
+{
+	for( int i = 0; s && i < s->faceCount; ++i ) {
+		int inside = 1;
+		for( int k = 0; k < 3; ++k )
+			inside = inside && point[k] >= s->faces[i].box[k] + offset[k] - 1e-4f && point[k] <= s->faces[i].box[k + 3] + offset[k] + 1e-4f;
+		if( inside ) {
+			*attribute = s->faces[i].attribute;
+			return 1;
+		}
+	}
+	for( int i = 0; s && i < s->childCount; ++i )
+		if( faceAt( get( s->children[i], SHAPE ), offset, point, attribute ) )
+			return 1;
+	return 0;
+}
+
+unsigned NewtonMaterialGetBodyCollisionID( void *material, void *body )
+{
+	Body *b = get( H( body ), BODY );
+	unsigned attribute = 0;
+	faceAt( get( b->shape, SHAPE ), b->matrix + 12, contactOf( material )->position, &attribute );
+	return attribute;
 }

@@ -4,22 +4,11 @@ using Xunit;
 
 public class CoreTests
 {
-	unsafe static int Floor( int world, float y )
-	{
-		int tree = Newton.CreateTreeCollision( world, 0 );
-		Newton.TreeCollisionBeginBuild( tree );
-		Newton.TreeCollisionAddFace( tree, 3, new float[] { -1, y, -1, 1, y, -1, 1, y, 1 }, 12, 1 );
-		Newton.TreeCollisionEndBuild( tree, false );
-		return tree;
-	}
-
 	[Fact]
 	unsafe public void RigidBodyKeepsMassMatrixAndDamping()
 	{
 		int world = Newton.Create( 0, 0 );
-		int tree = Floor( world, 0 );
-		int body = Newton.CreateBody( world, tree );
-		Newton.ReleaseCollision( world, tree );
+		int body = Shapes.Body( world, new float[] { 0, 0, 0 }, new float[] { 1, 1, 1 }, 1, 1 );
 		Newton.BodySetMassMatrix( body, 2, 3, 4, 5 );
 		Newton.BodySetLinearDamping( body, 0.25f );
 		Newton.BodySetContinuousCollisionMode( body, true );
@@ -38,7 +27,7 @@ public class CoreTests
 	public void UserDataIsReplacedAndResetForgetsIt()
 	{
 		int world = Newton.Create( 0, 0 );
-		int body = Newton.CreateBody( world, Floor( world, 0 ) );
+		int body = Shapes.Body( world, new float[] { 0, 0, 0 }, new float[] { 1, 1, 1 }, 1, 0 );
 		Newton.BodySetUserData( body, "first" );
 		Newton.BodySetUserData( body, "second" );
 		Newton.JointSetUserData( body + 1, "joint" );

@@ -295,6 +295,19 @@ namespace NewtonWrapper
 			return Module.NewtonBodyGetMaterialGroupID( (NewtonBody*)body );
 		}
 
+		/// <summary>
+		/// Puts the three handlers into the contact tables under a new key and has the engine call
+		/// Module.o, p and q for the material pair, with the key as the pair's user data.
+		/// </summary>
+		unsafe public static void MaterialSetCollisionCallback( int world, int id0, int id1, ContactBegin begin, ContactProcess process, ContactEnd end )
+		{
+			int key = getUniqueNum();
+			hashContactBegin.Add( key, begin );
+			hashContactProcess.Add( key, process );
+			hashContactEnd.Add( key, end );
+			Module.NewtonMaterialSetCollisionCallback( (NewtonWorld*)world, id0, id1, (void*)key, Module.contactBegin, Module.contactProcess, Module.contactEnd );
+		}
+
 		unsafe public static void MaterialDisableContact( int material )
 		{
 			Module.NewtonMaterialDisableContact( (NewtonMaterial*)material );
