@@ -30,6 +30,9 @@ typedef void ( *EndCallback )( void *material );
 /* The settings of two material groups, and the contact that their callbacks are handed. */
 typedef struct { Obj o; int id0, id1, collidable, contact; float staticFriction, kineticFriction, elasticity, softness; void *userData; BeginCallback begin; ProcessCallback process; EndCallback end; } Pair;
 typedef struct { Obj o; int body0, body1, rejected; float position[3], normal[3], dir0[3], dir1[3]; } Contact;
+typedef struct { Obj o; int child, parent; float pivot[3], pin[3]; } Hinge;
+typedef struct { Obj o; int building; } RagDoll;
+typedef struct { Obj o; int ragdoll, parent, id, shape, body; void *userData; float mass, matrix[16], global[16], size[3]; } Bone;
 
 static Obj **objects;
 static int counter;
@@ -500,4 +503,160 @@ unsigned NewtonMaterialGetBodyCollisionID( void *material, void *body )
 	unsigned attribute = 0;
 	faceAt( get( b->shape, SHAPE ), b->matrix + 12, contactOf( material )->position, &attribute );
 	return attribute;
+}
+
+static float dot( const float *a, const float *b )
+{
+	return a[0] * b[0] + a[1] * b[1] + a[2] * b[2];
+}
+
+static void cross( const float *a, const float *b, float *out )
+{
+	for( int k = 0; k < 3; ++k )
+		out[k] = a[( k + 1 ) % 3] * b[( k + 2 ) % 3] - a[( k + 2 ) % 3] * b[( k + 1 ) % 3];
+}
+
+void *NewtonConstraintCreateHinge( void *world, float *pivotPoint, float *pinDir, void *childBody, void *parentBody )
+{
+	Hinge *j = make( sizeof( Hinge ), HINGE, H( world ) );
+	float length = sqrtf( dot( pinDir, pinDir ) );
+	for( int k = 0; k < 3; ++k ) {
+		j->pivot[k] = pivotPoint[k];
+		j->pin[k] = pinDir[k] / length;
+	}
+	j->child = H( childBody );
+	j->parent = H( parentBody );
+	return P( j->o.id );
+}
+
+/* The child's turn about the pin relative to the parent, or to the world where there is none: a line
+   across the pin, turned by the child's rotation and back by the parent's, against itself. */
+float NewtonHingeGetJointAngle( void *joint )
+{
+	Hinge *j = get( H( joint ), HINGE );
+	Body *child = get( j->child, BODY ), *parent = get( j->parent, BODY );
+	const float *c = child ? child->matrix : identity, *p = parent ? parent->matrix : identity;
+	float axis[3] = { 0, 0, 0 }, across[3], turned[3] = { 0, 0, 0 }, back[3] = { 0, 0, 0 }, normal[3];
+	axis[fabsf( j->pin[0] ) < 0.6f ? 0 : 1] = 1;
+	cross( j->pin, axis, across );
+	for( int k = 0; k < 3; ++k )
+		for( int i = 0; i < 3; ++i )
+			turned[k] += across[i] * c[i * 4 + k];
+	for( int k = 0; k < 3; ++k )
+		for( int i = 0; i < 3; ++i )
+			back[k] += turned[i] * p[k * 4 + i];
+	cross( across, back, normal );
+	return atan2f( dot( j->pin, normal ), dot( across, back ) );
+}
+
+/* The difference of the child's and the parent's angular velocities along the pin. */
+float NewtonHingeGetJointOmega( void *joint )
+{
+	Hinge *j = get( H( joint ), HINGE );
+	Body *child = get( j->child, BODY ), *parent = get( j->parent, BODY );
+	float omega = 0;
+	for( int k = 0; k < 3; ++k )
+		omega += j->pin[k] * ( ( child ? child->omega[k] : 0 ) - ( parent ? parent->omega[k] : 0 ) );
+	return omega;
+}
+
+void *NewtonCreateRagDoll( void *world )
+{
+	return P( ( (RagDoll *)make( sizeof( RagDoll ), RAGDOLL, H( world ) ) )->o.id );
+}
+
+/* The handle of the ragdoll's next bone after handle h, in the order they were added; 0 after the last. */
+static int nextBone( RagDoll *r, int h )
+{
+	while( ( h = next( h, BONE, r->o.world ) ) && ( (Bone *)objects[h] )->ragdoll != r->o.id )
+		;
+	return h;
+}
+
+void NewtonRagDollBegin( void *ragdoll )
+{
+	( (RagDoll *)get( H( ragdoll ), RAGDOLL ) )->building = 1;
+}
+
+/* A bone holds a reference on its shape while it lives. */
+void *NewtonRagDollAddBone( void *ragdoll, void *parent, void *userData, float mass, float *matrix, void *collision, float *size )
+{
+	RagDoll *r = get( H( ragdoll ), RAGDOLL );
+	if( !r->building )
+		return NULL;
+	Bone *b = make( sizeof( Bone ), BONE, r->o.world );
+	Shape *s = get( H( collision ), SHAPE );
+	if( s )
+		s->refs++;
+	b->ragdoll = r->o.id;
+	b->parent = H( parent );
+	b->userData = userData;
+	b->mass = mass;
+	b->shape = H( collision );
+	memcpy( b->matrix, matrix, sizeof b->matrix );
+	memcpy( b->size, size, sizeof b->size );
+	return P( b->o.id );
+}
+
+/* Makes one body per bone, with its shape and mass, at its global matrix: its local matrix times its
+   parent's global matrix. */
+void NewtonRagDollEnd( void *ragdoll )
+{
+	RagDoll *r = get( H( ragdoll ), RAGDOLL );
+	r->building = 0;
+	for( int h = nextBone( r, 0 ); h; h = nextBone( r, h ) ) {
+		Bone *b = get( h, BONE ), *parent = get( b->parent, BONE );
+		if( b->body )
+			continue;
+		const float *p = parent ? parent->global : identity;
+		for( int i = 0; i < 4; ++i )
+			for( int j = 0; j < 4; ++j ) {
+				b->global[i * 4 + j] = 0;
+				for( int k = 0; k < 4; ++k )
+					b->global[i * 4 + j] += b->matrix[i * 4 + k] * p[k * 4 + j];
+			}
+		Body *body = newBody( r->o.world, b->shape );
+		body->mass = b->mass;
+		memcpy( body->matrix, b->global, sizeof b->global );
+		b->body = body->o.id;
+	}
+}
+
+/* Frees the ragdoll, its bones and their bodies. */
+void NewtonDestroyRagDoll( void *world, void *ragdoll )
+{
+	RagDoll *r = get( H( ragdoll ), RAGDOLL );
+	for( int h = nextBone( r, 0 ); h; h = nextBone( r, h ) ) {
+		Bone *b = get( h, BONE );
+		Body *body = get( b->body, BODY );
+		if( body )
+			destroyBody( body );
+		releaseShape( b->shape );
+		forget( b );
+	}
+	forget( r );
+}
+
+void *NewtonRagDollBoneGetUserData( void *bone )
+{
+	return ( (Bone *)get( H( bone ), BONE ) )->userData;
+}
+
+void NewtonRagDollBoneSetID( void *bone, int id )
+{
+	( (Bone *)get( H( bone ), BONE ) )->id = id;
+}
+
+void *NewtonRagDollFindBone( void *ragdoll, int id )
+{
+	RagDoll *r = get( H( ragdoll ), RAGDOLL );
+	for( int h = nextBone( r, 0 ); h; h = nextBone( r, h ) )
+		if( ( (Bone *)objects[h] )->id == id )
+			return P( h );
+	return NULL;
+}
+
+void *NewtonRagDollBoneGetBody( void *bone )
+{
+	return P( ( (Bone *)get( H( bone ), BONE ) )->body );
 }

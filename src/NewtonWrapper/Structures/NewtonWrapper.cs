@@ -62,6 +62,17 @@ namespace NewtonWrapper
 			Marshal.Copy( matrix, 0, p, matrix.Length );
 		}
 
+		/// <summary>
+		/// Copies the whole managed array into a new native buffer of its size, which the caller frees
+		/// with Module.delete once the engine has taken what it needs.
+		/// </summary>
+		unsafe private static float* NewS2U( float[] values )
+		{
+			float* buffer = (float*)Module.@new( (uint)(values.Length * sizeof( float )) );
+			CopyS2U( values, buffer );
+			return buffer;
+		}
+
 		private static int getUniqueNum() 
 		{
 			// Returns the current value and then increments it, so the first call yields 0. It is
@@ -222,6 +233,19 @@ namespace NewtonWrapper
 		public static object JointGetUserData( int joint )
 		{
 			return hashUserData[joint];
+		}
+
+		/// <summary>
+		/// pivotPoint and pinDir are 3 floats each. A parentBody of 0 hinges the child to the world.
+		/// </summary>
+		unsafe public static int ConstraintCreateHinge( int world, float[] pivotPoint, float[] pinDir, int childBody, int parentBody )
+		{
+			float* _pivotPoint = NewS2U( pivotPoint );
+			float* _pinDir = NewS2U( pinDir );
+			int res = (int)Module.NewtonConstraintCreateHinge( (NewtonWorld*)world, _pivotPoint, _pinDir, (NewtonBody*)childBody, (NewtonBody*)parentBody );
+			Module.delete( _pivotPoint );
+			Module.delete( _pinDir );
+			return res;
 		}
 
 		unsafe public static float HingeGetJointAngle( int joint )
@@ -470,6 +494,21 @@ namespace NewtonWrapper
 		unsafe public static void RagDollEnd( int ragdoll )
 		{
 			Module.NewtonRagDollEnd( (NewtonRagDoll*)ragdoll );
+		}
+
+		/// <summary>
+		/// matrix is 16 floats, row by row with the position in the last row, relative to the parent
+		/// bone (0: none); size is 3 floats. The engine adds bones only between RagDollBegin and
+		/// RagDollEnd and answers 0 otherwise.
+		/// </summary>
+		unsafe public static int RagDollAddBone( int ragdoll, int parentBone, int userData, float mass, float[] matrix, int boneCollision, float[] size )
+		{
+			float* _matrix = NewS2U( matrix );
+			float* _size = NewS2U( size );
+			int res = (int)Module.NewtonRagDollAddBone( (NewtonRagDoll*)ragdoll, (NewtonRagDollBone*)parentBone, (void*)userData, mass, _matrix, (NewtonCollision*)boneCollision, _size );
+			Module.delete( _matrix );
+			Module.delete( _size );
+			return res;
 		}
 
 		unsafe public static int RagDollBoneGetUserData( int bone )
