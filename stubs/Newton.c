@@ -17,8 +17,9 @@ enum { WORLD = 1, SHAPE, BODY, PAIR, CONTACT, HINGE, VEHICLE, TIRE, RAGDOLL, BON
 #define H( p ) ( (int)(intptr_t)( p ) )
 #define P( h ) ( (void *)(intptr_t)( h ) )
 
-/* The head of every object: its kind, its handle and the world it lives in. */
-typedef struct { int kind, id, world; } Obj;
+/* The head of every object: its kind, its handle, the world it lives in and the object that it is a
+   part of (a ragdoll's bone, a vehicle's tire), else 0. */
+typedef struct { int kind, id, world, owner; } Obj;
 
 typedef struct { Obj o; float minFrameRate, lastStep; int groups; } World;
 typedef struct { int count, attribute; float *vertex, box[6]; } Face;
@@ -27,12 +28,15 @@ typedef struct { Obj o; int shape, group, frozen, autoFreeze; unsigned continuou
 typedef int ( *BeginCallback )( void *material, void *body0, void *body1 );
 typedef int ( *ProcessCallback )( void *material, void *contact );
 typedef void ( *EndCallback )( void *material );
-/* The settings of two material groups, and the contact that their callbacks are handed. */
+/* The settings of two material groups, and the one contact, used again at each pass, that their
+   callbacks are handed. */
 typedef struct { Obj o; int id0, id1, collidable, contact; float staticFriction, kineticFriction, elasticity, softness; void *userData; BeginCallback begin; ProcessCallback process; EndCallback end; } Pair;
 typedef struct { Obj o; int body0, body1, rejected; float position[3], normal[3], dir0[3], dir1[3]; } Contact;
 typedef struct { Obj o; int child, parent; float pivot[3], pin[3]; } Hinge;
 typedef struct { Obj o; int building; } RagDoll;
-typedef struct { Obj o; int ragdoll, parent, id, shape, body; void *userData; float mass, matrix[16], global[16], size[3]; } Bone;
+typedef struct { Obj o; int parent, id, shape, body; void *userData; float mass, matrix[16], global[16], size[3]; } Bone;
+typedef struct { Obj o; int body; float up[3]; } Vehicle;
+typedef struct { Obj o; int collisionID; void *userData; float matrix[16], pin[3], mass, width, radius, shock, spring, length, steer, torque, brake, brakeTorque, maxSideSpeed, sideCoefficient, maxLongitudinalSpeed, longitudinalCoefficient, omega, load; } Tire;
 
 static Obj **objects;
 static int counter;
@@ -65,6 +69,14 @@ static int next( int h, int kind, int world )
 		if( get( h, kind ) && objects[h]->world == world )
 			return h;
 	return 0;
+}
+
+/* The handle of owner's next part of a kind after handle h, in the order they were added; 0 after the last. */
+static int nextPart( Obj *owner, int kind, int h )
+{
+	while( ( h = next( h, kind, owner->world ) ) && objects[h]->owner != owner->id )
+		;
+	return h;
 }
 
 static void forget( void *o )
@@ -182,7 +194,10 @@ static void contacts( int world )
 			Pair *p = pair( world, a->group, b->group, 0 );
 			if( !touch || !p || !p->collidable || !p->begin )
 				continue;
-			Contact *c = make( sizeof( Contact ), CONTACT, world );
+			Contact *c = get( p->contact, CONTACT );
+			if( !c )
+				c = make( sizeof( Contact ), CONTACT, world );
+			memset( (char *)c + sizeof( Obj ), 0, sizeof( Contact ) - sizeof( Obj ) );
 			c->body0 = i;
 			c->body1 = j;
 			for( int k = 0; k < 3; ++k )
@@ -194,7 +209,6 @@ static void contacts( int world )
 			if( p->begin( P( p->o.id ), P( i ), P( j ) ) )
 				p->process( P( p->o.id ), P( c->o.id ) );
 			p->end( P( p->o.id ) );
-			forget( c );
 		}
 }
 
@@ -231,6 +245,8 @@ void NewtonSetMinimumFrameRate( void *world, float frameRate )
 	( (World *)get( H( world ), WORLD ) )->minFrameRate = frameRate;
 }
 
+static void turnTires( int world, float step );
+
 /* Steps the world in equal substeps, none longer than 1 / the minimum frame rate. */
 void NewtonUpdate( void *world, float timestep )
 {
@@ -240,6 +256,7 @@ void NewtonUpdate( void *world, float timestep )
 		steps = 1;
 	for( int i = 0; i < steps; ++i ) {
 		contacts( H( world ) );
+		turnTires( H( world ), timestep / steps );
 		w->lastStep = timestep / steps;
 	}
 }
@@ -565,14 +582,6 @@ void *NewtonCreateRagDoll( void *world )
 	return P( ( (RagDoll *)make( sizeof( RagDoll ), RAGDOLL, H( world ) ) )->o.id );
 }
 
-/* The handle of the ragdoll's next bone after handle h, in the order they were added; 0 after the last. */
-static int nextBone( RagDoll *r, int h )
-{
-	while( ( h = next( h, BONE, r->o.world ) ) && ( (Bone *)objects[h] )->ragdoll != r->o.id )
-		;
-	return h;
-}
-
 void NewtonRagDollBegin( void *ragdoll )
 {
 	( (RagDoll *)get( H( ragdoll ), RAGDOLL ) )->building = 1;
@@ -588,7 +597,7 @@ void *NewtonRagDollAddBone( void *ragdoll, void *parent, void *userData, float m
 	Shape *s = get( H( collision ), SHAPE );
 	if( s )
 		s->refs++;
-	b->ragdoll = r->o.id;
+	b->o.owner = r->o.id;
 	b->parent = H( parent );
 	b->userData = userData;
 	b->mass = mass;
@@ -604,7 +613,7 @@ void NewtonRagDollEnd( void *ragdoll )
 {
 	RagDoll *r = get( H( ragdoll ), RAGDOLL );
 	r->building = 0;
-	for( int h = nextBone( r, 0 ); h; h = nextBone( r, h ) ) {
+	for( int h = nextPart( &r->o, BONE, 0 ); h; h = nextPart( &r->o, BONE, h ) ) {
 		Bone *b = get( h, BONE ), *parent = get( b->parent, BONE );
 		if( b->body )
 			continue;
@@ -626,7 +635,7 @@ void NewtonRagDollEnd( void *ragdoll )
 void NewtonDestroyRagDoll( void *world, void *ragdoll )
 {
 	RagDoll *r = get( H( ragdoll ), RAGDOLL );
-	for( int h = nextBone( r, 0 ); h; h = nextBone( r, h ) ) {
+	for( int h = nextPart( &r->o, BONE, 0 ); h; h = nextPart( &r->o, BONE, h ) ) {
 		Bone *b = get( h, BONE );
 		Body *body = get( b->body, BODY );
 		if( body )
@@ -650,7 +659,7 @@ void NewtonRagDollBoneSetID( void *bone, int id )
 void *NewtonRagDollFindBone( void *ragdoll, int id )
 {
 	RagDoll *r = get( H( ragdoll ), RAGDOLL );
-	for( int h = nextBone( r, 0 ); h; h = nextBone( r, h ) )
+	for( int h = nextPart( &r->o, BONE, 0 ); h; h = nextPart( &r->o, BONE, h ) )
 		if( ( (Bone *)objects[h] )->id == id )
 			return P( h );
 	return NULL;
@@ -659,4 +668,173 @@ void *NewtonRagDollFindBone( void *ragdoll, int id )
 void *NewtonRagDollBoneGetBody( void *bone )
 {
 	return P( ( (Bone *)get( H( bone ), BONE ) )->body );
+}
+
+void *NewtonConstraintCreateVehicle( void *world, float *upDir, void *body )
+{
+	Vehicle *v = make( sizeof( Vehicle ), VEHICLE, H( world ) );
+	memcpy( v->up, upDir, sizeof v->up );
+	v->body = H( body );
+	return P( v->o.id );
+}
+
+int NewtonVehicleAddTire( void *vehicle, float *matrix, float *pin, float mass, float width, float radius, float suspensionShock, float suspensionSpring, float suspensionLength, void *userData, int collisionID )
+{
+	Vehicle *v = get( H( vehicle ), VEHICLE );
+	Tire *t = make( sizeof( Tire ), TIRE, v->o.world );
+	t->o.owner = v->o.id;
+	memcpy( t->matrix, matrix, sizeof t->matrix );
+	memcpy( t->pin, pin, sizeof t->pin );
+	t->mass = mass;
+	t->width = width;
+	t->radius = radius;
+	t->shock = suspensionShock;
+	t->spring = suspensionSpring;
+	t->length = suspensionLength;
+	t->userData = userData;
+	t->collisionID = collisionID;
+	return t->o.id;
+}
+
+static Tire *tire( int id )
+{
+	return get( id, TIRE );
+}
+
+/* Turns each tire of the world for one substep: its torque speeds it up, its brake slows it down,
+   never past zero. */
+static void turnTires( int world, float step )
+{
+	for( int h = next( 0, TIRE, world ); h; h = next( h, TIRE, world ) ) {
+		Tire *t = tire( h );
+		float inertia = t->mass * t->radius * t->radius / 2;
+		if( inertia > 0 )
+			t->omega += t->torque / inertia * step;
+		float slower = fabsf( t->omega ) - t->brake * step;
+		t->omega = slower > 0 ? copysignf( slower, t->omega ) : 0;
+	}
+}
+
+/* Sets every tire's omega, torque and brake back to zero. */
+void NewtonVehicleReset( void *vehicle )
+{
+	Vehicle *v = get( H( vehicle ), VEHICLE );
+	for( int h = nextPart( &v->o, TIRE, 0 ); h; h = nextPart( &v->o, TIRE, h ) )
+		tire( h )->omega = tire( h )->torque = tire( h )->brake = tire( h )->brakeTorque = 0;
+}
+
+void NewtonVehicleRemoveTire( void *vehicle, int tireId )
+{
+	forget( tire( tireId ) );
+}
+
+/* Shares the body's weight under gravity evenly among the tires. */
+void NewtonVehicleBalanceTires( void *vehicle, float gravity )
+{
+	Vehicle *v = get( H( vehicle ), VEHICLE );
+	Body *b = get( v->body, BODY );
+	int count = 0;
+	for( int h = nextPart( &v->o, TIRE, 0 ); h; h = nextPart( &v->o, TIRE, h ) )
+		count++;
+	for( int h = nextPart( &v->o, TIRE, 0 ); h; h = nextPart( &v->o, TIRE, h ) )
+		tire( h )->load = ( b ? b->mass : 0 ) * gravity / count;
+}
+
+int NewtonVehicleGetFirstTireID( void *vehicle )
+{
+	return nextPart( get( H( vehicle ), VEHICLE ), TIRE, 0 );
+}
+
+int NewtonVehicleGetNextTireID( void *vehicle, int tireId )
+{
+	return nextPart( get( H( vehicle ), VEHICLE ), TIRE, tireId );
+}
+
+void *NewtonVehicleGetTireUserData( void *vehicle, int tireId )
+{
+	return tire( tireId )->userData;
+}
+
+float NewtonVehicleGetTireSteerAngle( void *vehicle, int tireId )
+{
+	return tire( tireId )->steer;
+}
+
+void NewtonVehicleSetTireSteerAngle( void *vehicle, int tireId, float angle )
+{
+	tire( tireId )->steer = angle;
+}
+
+void NewtonVehicleSetTireTorque( void *vehicle, int tireId, float torque )
+{
+	tire( tireId )->torque = torque;
+}
+
+float NewtonVehicleGetTireOmega( void *vehicle, int tireId )
+{
+	return tire( tireId )->omega;
+}
+
+float NewtonVehicleGetTireNormalLoad( void *vehicle, int tireId )
+{
+	return tire( tireId )->load;
+}
+
+void NewtonVehicleTireSetBrakeAcceleration( void *vehicle, int tireId, float acceleration, float maxFrictionTorque )
+{
+	tire( tireId )->brake = acceleration;
+	tire( tireId )->brakeTorque = maxFrictionTorque;
+}
+
+/* The braking that would stop the tire in one substep as long as the last one. */
+float NewtonVehicleTireCalculateMaxBrakeAcceleration( void *vehicle, int tireId )
+{
+	Tire *t = tire( tireId );
+	World *w = get( t->o.world, WORLD );
+	return w->lastStep > 0 ? fabsf( t->omega ) / w->lastStep : 0;
+}
+
+float NewtonVehicleGetTireLateralSpeed( void *vehicle, int tireId )
+{
+	return tire( tireId )->omega * tire( tireId )->radius * sinf( tire( tireId )->steer );
+}
+
+float NewtonVehicleGetTireLongitudinalSpeed( void *vehicle, int tireId )
+{
+	return tire( tireId )->omega * tire( tireId )->radius * cosf( tire( tireId )->steer );
+}
+
+void NewtonVehicleSetTireMaxSideSleepSpeed( void *vehicle, int tireId, float speed )
+{
+	tire( tireId )->maxSideSpeed = speed;
+}
+
+void NewtonVehicleSetTireSideSleepCoeficient( void *vehicle, int tireId, float coefficient )
+{
+	tire( tireId )->sideCoefficient = coefficient;
+}
+
+void NewtonVehicleSetTireMaxLongitudinalSlideSpeed( void *vehicle, int tireId, float speed )
+{
+	tire( tireId )->maxLongitudinalSpeed = speed;
+}
+
+void NewtonVehicleSetTireLongitudinalSlideCoeficient( void *vehicle, int tireId, float coefficient )
+{
+	tire( tireId )->longitudinalCoefficient = coefficient;
+}
+
+int NewtonVehicleTireIsAirBorne( void *vehicle, int tireId )
+{
+	return tire( tireId )->load == 0;
+}
+
+int NewtonVehicleTireLostSideGrip( void *vehicle, int tireId )
+{
+	return fabsf( NewtonVehicleGetTireLateralSpeed( vehicle, tireId ) ) > tire( tireId )->maxSideSpeed;
+}
+
+int NewtonVehicleTireLostTraction( void *vehicle, int tireId )
+{
+	return fabsf( NewtonVehicleGetTireLongitudinalSpeed( vehicle, tireId ) ) > tire( tireId )->maxLongitudinalSpeed;
 }

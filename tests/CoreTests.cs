@@ -28,11 +28,12 @@ public class CoreTests
 	{
 		int world = Newton.Create( 0, 0 );
 		int body = Shapes.Body( world, new float[] { 0, 0, 0 }, new float[] { 1, 1, 1 }, 1, 0 );
+		int joint = Newton.ConstraintCreateHinge( world, new float[] { 0, 0, 0 }, new float[] { 0, 0, 1 }, body, 0 );
 		Newton.BodySetUserData( body, "first" );
 		Newton.BodySetUserData( body, "second" );
-		Newton.JointSetUserData( body + 1, "joint" );
+		Newton.JointSetUserData( joint, "joint" );
 		Assert.Equal( "second", Newton.BodyGetUserData( body ) );
-		Assert.Equal( "joint", Newton.JointGetUserData( body + 1 ) );
+		Assert.Equal( "joint", Newton.JointGetUserData( joint ) );
 		Newton.ResetWrapper();
 		Assert.Null( Newton.BodyGetUserData( body ) );
 		Newton.Destroy( world );

@@ -362,6 +362,31 @@ namespace NewtonWrapper
 			return Module.NewtonMaterialGetBodyCollisionID( (NewtonMaterial*)material, (NewtonBody*)body );
 		}
 				
+		/// <summary>
+		/// upDir is 3 floats. The vehicle sits on body and is a joint of the engine.
+		/// </summary>
+		unsafe public static int ConstraintCreateVehicle( int world, float[] upDir, int body )
+		{
+			float* _upDir = NewS2U( upDir );
+			int res = (int)Module.NewtonConstraintCreateVehicle( (NewtonWorld*)world, _upDir, (NewtonBody*)body );
+			Module.delete( _upDir );
+			return res;
+		}
+
+		/// <summary>
+		/// matrix is 16 floats, row by row with the position in the last row; pin is 3 floats. Answers
+		/// the new tire's id.
+		/// </summary>
+		unsafe public static int VehicleAddTire( int vehicle, float[] matrix, float[] pin, float mass, float width, float radius, float suspensionShock, float suspensionSpring, float suspensionLength, int userData, int collisionID )
+		{
+			float* _matrix = NewS2U( matrix );
+			float* _pin = NewS2U( pin );
+			int res = Module.NewtonVehicleAddTire( (NewtonJoint*)vehicle, _matrix, _pin, mass, width, radius, suspensionShock, suspensionSpring, suspensionLength, (void*)userData, collisionID );
+			Module.delete( _matrix );
+			Module.delete( _pin );
+			return res;
+		}
+
 		unsafe public static void VehicleReset( int vehicle )
 		{
 			Module.NewtonVehicleReset( (NewtonJoint*)vehicle );
