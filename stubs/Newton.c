@@ -105,6 +105,13 @@ static void freeShape( Shape *s, int releaseChildren )
 	forget( s );
 }
 
+/* Makes box (min xyz, max xyz) empty, so that it holds nothing until it grows. */
+static void empty( float *box )
+{
+	box[0] = box[1] = box[2] = FLT_MAX;
+	box[3] = box[4] = box[5] = -FLT_MAX;
+}
+
 /* Widens box (min xyz, max xyz) to hold other. */
 static void grow( float *box, const float *other )
 {
@@ -118,8 +125,7 @@ static void grow( float *box, const float *other )
 static void shapeBox( Shape *s, float *box )
 {
 	float child[6];
-	box[0] = box[1] = box[2] = FLT_MAX;
-	box[3] = box[4] = box[5] = -FLT_MAX;
+	empty( box );
 	for( int i = 0; s && i < s->faceCount; ++i )
 		grow( box, s->faces[i].box );
 	for( int i = 0; s && i < s->childCount; ++i ) {
@@ -254,10 +260,11 @@ void NewtonUpdate( void *world, float timestep )
 	int steps = (int)ceilf( timestep * w->minFrameRate - 1e-3f );
 	if( steps < 1 )
 		steps = 1;
+	float step = timestep / steps;
 	for( int i = 0; i < steps; ++i ) {
 		contacts( H( world ) );
-		turnTires( H( world ), timestep / steps );
-		w->lastStep = timestep / steps;
+		turnTires( H( world ), step );
+		w->lastStep = step;
 	}
 }
 
@@ -291,8 +298,7 @@ void NewtonTreeCollisionAddFace( void *tree, int vertexCount, float *vertex, int
 	f->count = vertexCount;
 	f->attribute = faceAttribute;
 	f->vertex = malloc( vertexCount * 3 * sizeof( float ) );
-	f->box[0] = f->box[1] = f->box[2] = FLT_MAX;
-	f->box[3] = f->box[4] = f->box[5] = -FLT_MAX;
+	empty( f->box );
 	for( int i = 0; i < vertexCount; ++i ) {
 		float *v = f->vertex + i * 3;
 		memcpy( v, (char *)vertex + i * strideInBytes, 3 * sizeof( float ) );
@@ -719,8 +725,10 @@ static void turnTires( int world, float step )
 void NewtonVehicleReset( void *vehicle )
 {
 	Vehicle *v = get( H( vehicle ), VEHICLE );
-	for( int h = nextPart( &v->o, TIRE, 0 ); h; h = nextPart( &v->o, TIRE, h ) )
-		tire( h )->omega = tire( h )->torque = tire( h )->brake = tire( h )->brakeTorque = 0;
+	for( int h = nextPart( &v->o, TIRE, 0 ); h; h = nextPart( &v->o, TIRE, h ) ) {
+		Tire *t = tire( h );
+		t->omega = t->torque = t->brake = t->brakeTorque = 0;
+	}
 }
 
 void NewtonVehicleRemoveTire( void *vehicle, int tireId )
@@ -782,8 +790,9 @@ float NewtonVehicleGetTireNormalLoad( void *vehicle, int tireId )
 
 void NewtonVehicleTireSetBrakeAcceleration( void *vehicle, int tireId, float acceleration, float maxFrictionTorque )
 {
-	tire( tireId )->brake = acceleration;
-	tire( tireId )->brakeTorque = maxFrictionTorque;
+	Tire *t = tire( tireId );
+	t->brake = acceleration;
+	t->brakeTorque = maxFrictionTorque;
 }
 
 /* The braking that would stop the tire in one substep as long as the last one. */
@@ -796,12 +805,14 @@ float NewtonVehicleTireCalculateMaxBrakeAcceleration( void *vehicle, int tireId 
 
 float NewtonVehicleGetTireLateralSpeed( void *vehicle, int tireId )
 {
-	return tire( tireId )->omega * tire( tireId )->radius * sinf( tire( tireId )->steer );
+	Tire *t = tire( tireId );
+	return t->omega * t->radius * sinf( t->steer );
 }
 
 float NewtonVehicleGetTireLongitudinalSpeed( void *vehicle, int tireId )
 {
-	return tire( tireId )->omega * tire( tireId )->radius * cosf( tire( tireId )->steer );
+	Tire *t = tire( tireId );
+	return t->omega * t->radius * cosf( t->steer );
 }
 
 void NewtonVehicleSetTireMaxSideSleepSpeed( void *vehicle, int tireId, float speed )
