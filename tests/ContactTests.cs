@@ -63,6 +63,15 @@ public class ContactTests
 		Newton.Update( world, 1 / 60f );
 		Assert.Equal( new float[] { 2.5f, 0, 0.5f }, position );
 		Assert.Equal( new uint[] { 30, 2 }, ids );
+		// A face whose vertices lie 16 bytes apart, each padded with a fourth float.
+		int padded = Newton.CreateTreeCollision( world, 0 );
+		Newton.TreeCollisionBeginBuild( padded );
+		Newton.TreeCollisionAddFace( padded, 4, new float[] { 2, 0, 0, 1, 3, 0, 0, 1, 3, 0, 1, 1, 2, 0, 1, 1 }, 16, 50 );
+		Newton.TreeCollisionEndBuild( padded, true );
+		Newton.DestroyBody( world, ground );
+		ground = Newton.CreateBody( world, padded );
+		Newton.Update( world, 1 / 60f );
+		Assert.Equal( new uint[] { 50, 2 }, ids );
 		Newton.Destroy( world );
 	}
 

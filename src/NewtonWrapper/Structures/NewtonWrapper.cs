@@ -148,11 +148,9 @@ namespace NewtonWrapper
 
 		unsafe public static void TreeCollisionAddFace( int treeCollision, int vertexCount, float[] vertex, int strideInBytes, int faceAttribute )
 		{
-			// The buffer is sized at 12 bytes per vertex, three floats each, so 4 vertices take 48
-			// bytes. CopyS2U copies the whole of vertex, so vertex.Length must not exceed
-			// vertexCount * 3 or the copy runs past the buffer.
-			float* _vertex = (float*)Module.@new( (uint)(vertexCount * 12) );
-			CopyS2U( vertex, _vertex );
+			// The buffer holds the whole of vertex, so the engine can read vertexCount vertices at
+			// strideInBytes apart from it as long as vertex covers them.
+			float* _vertex = NewS2U( vertex );
 			Module.NewtonTreeCollisionAddFace( (NewtonCollision*)treeCollision, vertexCount, _vertex, strideInBytes, faceAttribute );
 			// The face data is freed as soon as the call returns, so the engine must copy the face
 			// while building.
