@@ -424,15 +424,16 @@ internal class Module
 	public unsafe static extern void NewtonRagDollBoneGetGlobalMatrix(NewtonRagDollBone* p0, float* p1);
 
 	/// <summary>
-	/// The native forms of o, p and q. One delegate of each is kept in a static field for as long as
-	/// the program runs, so the function pointer that the engine holds stays valid.
+	/// The native forms of ContactBegin, ContactProcess and ContactEnd. One delegate of each is kept
+	/// in a static field for as long as the program runs, so the function pointer that the engine
+	/// holds stays valid.
 	/// </summary>
 	public unsafe delegate int ContactBeginCallback(NewtonMaterial* material, NewtonBody* body0, NewtonBody* body1);
 	public unsafe delegate int ContactProcessCallback(NewtonMaterial* material, NewtonContact* contact);
 	public unsafe delegate void ContactEndCallback(NewtonMaterial* material);
-	public unsafe static ContactBeginCallback contactBegin = new ContactBeginCallback(o);
-	public unsafe static ContactProcessCallback contactProcess = new ContactProcessCallback(p);
-	public unsafe static ContactEndCallback contactEnd = new ContactEndCallback(q);
+	public unsafe static ContactBeginCallback contactBegin = new ContactBeginCallback(ContactBegin);
+	public unsafe static ContactProcessCallback contactProcess = new ContactProcessCallback(ContactProcess);
+	public unsafe static ContactEndCallback contactEnd = new ContactEndCallback(ContactEnd);
 
 	/// <summary>
 	/// Contact begin callback for the engine. The pair's user data is read as an int key into the
@@ -441,12 +442,12 @@ internal class Module
 	/// contact occurs. Otherwise the lookup yields null, the cast succeeds, and the call throws
 	/// NullReferenceException while native code is still on the stack.
 	/// </summary>
-	public unsafe static int o(NewtonMaterial* material, NewtonBody* body0, NewtonBody* body1)
+	public unsafe static int ContactBegin(NewtonMaterial* material, NewtonBody* body0, NewtonBody* body1)
 	{
 		// The cast keeps only the low 32 bits of the pointer value, so the stored user data must
 		// be the same small integer that was used as the table key.
-		int num = (int)Module.NewtonMaterialGetMaterialPairUserData(material);
-		return ((Newton.ContactBegin)Newton.hashContactBegin[num])((int)material, (int)body0, (int)body1);
+		int key = (int)Module.NewtonMaterialGetMaterialPairUserData(material);
+		return ((Newton.ContactBegin)Newton.hashContactBegin[key])((int)material, (int)body0, (int)body1);
 	}
 
 	/// <summary>
@@ -454,19 +455,19 @@ internal class Module
 	/// callbacks of the same pair. It uses the same user-data key and has the same requirement that
 	/// a handler is registered under it.
 	/// </summary>
-	public unsafe static int p(NewtonMaterial* material, NewtonContact* contact)
+	public unsafe static int ContactProcess(NewtonMaterial* material, NewtonContact* contact)
 	{
-		int num = (int)Module.NewtonMaterialGetMaterialPairUserData(material);
-		return ((Newton.ContactProcess)Newton.hashContactProcess[num])((int)material, (int)contact);
+		int key = (int)Module.NewtonMaterialGetMaterialPairUserData(material);
+		return ((Newton.ContactProcess)Newton.hashContactProcess[key])((int)material, (int)contact);
 	}
 
 	/// <summary>
 	/// Contact end callback, called after the last contact process call for the pair. There is
 	/// nothing to return, so the end handler can only act on the material.
 	/// </summary>
-	public unsafe static void q(NewtonMaterial* material)
+	public unsafe static void ContactEnd(NewtonMaterial* material)
 	{
-		int num = (int)Module.NewtonMaterialGetMaterialPairUserData(material);
-		((Newton.ContactEnd)Newton.hashContactEnd[num])((int)material);
+		int key = (int)Module.NewtonMaterialGetMaterialPairUserData(material);
+		((Newton.ContactEnd)Newton.hashContactEnd[key])((int)material);
 	}
 }

@@ -319,7 +319,8 @@ namespace NewtonWrapper
 
 		/// <summary>
 		/// Puts the three handlers into the contact tables under a new key and has the engine call
-		/// Module.o, p and q for the material pair, with the key as the pair's user data.
+		/// Module.ContactBegin, ContactProcess and ContactEnd for the material pair, with the key as
+		/// the pair's user data.
 		/// </summary>
 		unsafe public static void MaterialSetCollisionCallback( int world, int id0, int id1, ContactBegin begin, ContactProcess process, ContactEnd end )
 		{
