@@ -43,17 +43,17 @@ internal class Module
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern NewtonCollision *NewtonCreateSphere(NewtonWorld* p0, float p1, float p2, float p3, float *p4);
 
-	[DllImport("libc", EntryPoint = "free")]
+	[DllImport("libc")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	public unsafe static extern void delete(void* p0);
+	public unsafe static extern void free(void* p0);
 
 	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern NewtonCollision *NewtonCreateCompoundCollision(NewtonWorld* p0, int p1, NewtonCollision** p2);
 
-	[DllImport("libc", EntryPoint = "malloc")]
+	[DllImport("libc")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	public unsafe static extern void* @new(uint p0);
+	public unsafe static extern void* malloc(uint p0);
 
 	[DllImport("Newton")]
 	[SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]

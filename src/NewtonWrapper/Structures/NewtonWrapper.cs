@@ -64,11 +64,11 @@ namespace NewtonWrapper
 
 		/// <summary>
 		/// Copies the whole managed array into a new native buffer of its size, which the caller frees
-		/// with Module.delete once the engine has taken what it needs.
+		/// with Module.free once the engine has taken what it needs.
 		/// </summary>
 		unsafe private static float* NewS2U( float[] values )
 		{
-			float* buffer = (float*)Module.@new( (uint)(values.Length * sizeof( float )) );
+			float* buffer = (float*)Module.malloc( (uint)(values.Length * sizeof( float )) );
 			CopyS2U( values, buffer );
 			return buffer;
 		}
@@ -113,7 +113,7 @@ namespace NewtonWrapper
 			// The engine takes an array of collision pointers, so the managed handles are copied
 			// into a native buffer sized at one pointer per shape, 8 bytes each on a 64-bit
 			// machine. cnt must not exceed list.Length.
-			NewtonCollision** newtonCollision = (NewtonCollision**)Module.@new( (uint)(cnt * sizeof( NewtonCollision* )) );
+			NewtonCollision** newtonCollision = (NewtonCollision**)Module.malloc( (uint)(cnt * sizeof( NewtonCollision* )) );
 			
 			for( int i = 0; i < cnt; ++i )
 				newtonCollision[i] = (NewtonCollision*)list[i];
@@ -122,7 +122,7 @@ namespace NewtonWrapper
 
 			// The buffer is freed as soon as the call returns, so the engine must take what it
 			// needs from the array during the call.
-			Module.delete( newtonCollision );
+			Module.free( newtonCollision );
 
 			return (int)res;
 		}
@@ -154,7 +154,7 @@ namespace NewtonWrapper
 			Module.NewtonTreeCollisionAddFace( (NewtonCollision*)treeCollision, vertexCount, _vertex, strideInBytes, faceAttribute );
 			// The face data is freed as soon as the call returns, so the engine must copy the face
 			// while building.
-			Module.delete( _vertex );
+			Module.free( _vertex );
 		}
 
 		unsafe public static void TreeCollisionEndBuild( int treeCollision, [MarshalAs(UnmanagedType.U1)]bool optimize )
@@ -241,8 +241,8 @@ namespace NewtonWrapper
 			float* _pivotPoint = NewS2U( pivotPoint );
 			float* _pinDir = NewS2U( pinDir );
 			int res = (int)Module.NewtonConstraintCreateHinge( (NewtonWorld*)world, _pivotPoint, _pinDir, (NewtonBody*)childBody, (NewtonBody*)parentBody );
-			Module.delete( _pivotPoint );
-			Module.delete( _pinDir );
+			Module.free( _pivotPoint );
+			Module.free( _pinDir );
 			return res;
 		}
 
@@ -368,7 +368,7 @@ namespace NewtonWrapper
 		{
 			float* _upDir = NewS2U( upDir );
 			int res = (int)Module.NewtonConstraintCreateVehicle( (NewtonWorld*)world, _upDir, (NewtonBody*)body );
-			Module.delete( _upDir );
+			Module.free( _upDir );
 			return res;
 		}
 
@@ -381,8 +381,8 @@ namespace NewtonWrapper
 			float* _matrix = NewS2U( matrix );
 			float* _pin = NewS2U( pin );
 			int res = Module.NewtonVehicleAddTire( (NewtonJoint*)vehicle, _matrix, _pin, mass, width, radius, suspensionShock, suspensionSpring, suspensionLength, (void*)userData, collisionID );
-			Module.delete( _matrix );
-			Module.delete( _pin );
+			Module.free( _matrix );
+			Module.free( _pin );
 			return res;
 		}
 
@@ -530,8 +530,8 @@ namespace NewtonWrapper
 			float* _matrix = NewS2U( matrix );
 			float* _size = NewS2U( size );
 			int res = (int)Module.NewtonRagDollAddBone( (NewtonRagDoll*)ragdoll, (NewtonRagDollBone*)parentBone, (void*)userData, mass, _matrix, (NewtonCollision*)boneCollision, _size );
-			Module.delete( _matrix );
-			Module.delete( _size );
+			Module.free( _matrix );
+			Module.free( _size );
 			return res;
 		}
 
