@@ -38,13 +38,8 @@ namespace NewtonWrapper
 		/// </summary>
 		unsafe private static void CopyU2S( float* fmatrix, float[] matrix, int size )
 		{
-			IntPtr p;
-			unsafe
-			{
-				p = new IntPtr( fmatrix );
-			}
 			// size counts floats, not bytes. For example, 16 fills a 4x4 matrix.
-			Marshal.Copy( p, matrix, 0, size );
+			Marshal.Copy( new IntPtr( fmatrix ), matrix, 0, size );
 		}
 
 		/// <summary>
@@ -52,14 +47,9 @@ namespace NewtonWrapper
 		/// </summary>
 		unsafe private static void CopyS2U( float[] matrix, float* fmatrix )
 		{
-			IntPtr p;
-			unsafe
-			{
-				p = new IntPtr( fmatrix );
-			}
 			// Copies every element of matrix, so the native buffer must hold at least
 			// matrix.Length floats.
-			Marshal.Copy( matrix, 0, p, matrix.Length );
+			Marshal.Copy( matrix, 0, new IntPtr( fmatrix ), matrix.Length );
 		}
 
 		/// <summary>
@@ -124,7 +114,7 @@ namespace NewtonWrapper
 			// needs from the array during the call.
 			Module.free( newtonCollision );
 
-			return (int)res;
+			return res;
 		}
 
 		unsafe public static void ReleaseCollision( int world, int collision )
@@ -134,11 +124,9 @@ namespace NewtonWrapper
 
 		unsafe public static int CreateTreeCollision( int world, int userCallback )
 		{
-			IntPtr cs = IntPtr.Zero;
-						
 			// The userCallback argument is never passed on, so the engine always gets a null
 			// callback pointer.
-			return (int)Module.NewtonCreateTreeCollision( (NewtonWorld*)world, (void*)cs );
+			return (int)Module.NewtonCreateTreeCollision( (NewtonWorld*)world, null );
 		}
 
 		unsafe public static void TreeCollisionBeginBuild( int treeCollision )
@@ -405,12 +393,12 @@ namespace NewtonWrapper
 		{
 			// Tire IDs are the engine's int ids, and the enumeration continues through
 			// VehicleGetNextTireID.
-			return (int)Module.NewtonVehicleGetFirstTireID( (NewtonJoint*)vehicle );
+			return Module.NewtonVehicleGetFirstTireID( (NewtonJoint*)vehicle );
 		}
 
 		unsafe public static int VehicleGetNextTireID( int vehicle, int tireId )
 		{
-			return (int)Module.NewtonVehicleGetNextTireID( (NewtonJoint*)vehicle, tireId );
+			return Module.NewtonVehicleGetNextTireID( (NewtonJoint*)vehicle, tireId );
 		}
 
 		unsafe public static int VehicleGetTireUserData( int vehicle, int tireId )
