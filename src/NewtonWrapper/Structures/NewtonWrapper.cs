@@ -148,7 +148,7 @@ namespace NewtonWrapper
 		unsafe public static void TreeCollisionEndBuild( int treeCollision, [MarshalAs(UnmanagedType.U1)]bool optimize )
 		{
 			// The engine takes an int flag, so the bool becomes 0 or 1.
-			Module.NewtonTreeCollisionEndBuild( (NewtonCollision*)treeCollision, optimize == false ? 0 : 1 );
+			Module.NewtonTreeCollisionEndBuild( (NewtonCollision*)treeCollision, optimize ? 1 : 0 );
 		}
 
 		unsafe public static int CreateBody( int world, int collision )
@@ -178,7 +178,7 @@ namespace NewtonWrapper
 		/// </summary>
 		unsafe public static void BodySetUserData( int body, object obj  )
 		{
-			if( hashUserData.ContainsKey( body ) == true )
+			if( hashUserData.ContainsKey( body ) )
 				hashUserData.Remove( body );
 			hashUserData.Add( body, obj );
 		}
@@ -203,7 +203,7 @@ namespace NewtonWrapper
 		unsafe public static void BodySetContinuousCollisionMode( int body, [MarshalAs(UnmanagedType.U1)]bool state )
 		{
 			// Maps the bool to the unsigned 0 or 1 flag the engine expects.
-			Module.NewtonBodySetContinuousCollisionMode( (NewtonBody*)body, (uint)(state == false ? 0 : 1) );
+			Module.NewtonBodySetContinuousCollisionMode( (NewtonBody*)body, state ? 1u : 0u );
 		}
 
 		/// <summary>
@@ -211,7 +211,7 @@ namespace NewtonWrapper
 		/// </summary>
 		public static void JointSetUserData( int joint, object obj  )
 		{
-			if( hashUserData.ContainsKey( joint ) == true )
+			if( hashUserData.ContainsKey( joint ) )
 				hashUserData.Remove( joint );
 			hashUserData.Add( joint, obj );
 		}
@@ -277,7 +277,7 @@ namespace NewtonWrapper
 		unsafe public static void MaterialSetDefaultCollidable( int world, int id0, int id1, [MarshalAs(UnmanagedType.U1)] bool collidable )
 		{
 			// Maps the bool to the 0 or 1 int flag the engine expects.
-			Module.NewtonMaterialSetDefaultCollidable( (NewtonWorld*)world, id0, id1, collidable == false ? 0 : 1 );
+			Module.NewtonMaterialSetDefaultCollidable( (NewtonWorld*)world, id0, id1, collidable ? 1 : 0 );
 		}
 
 		unsafe public static void MaterialSetDefaultFriction( int world, int id0, int id1, float staticFriction, float kineticFriction )
@@ -475,17 +475,17 @@ namespace NewtonWrapper
 		{
 			// Any nonzero result from the engine counts as true. Unlike the wrappers around it,
 			// this method is an instance member, so callers need a Newton object to use it.
-			return Module.NewtonVehicleTireIsAirBorne( (NewtonJoint*)vehicle, tireId ) == 0 ? false : true;
+			return Module.NewtonVehicleTireIsAirBorne( (NewtonJoint*)vehicle, tireId ) != 0;
 		}
 
 		unsafe public bool VehicleTireLostSideGrip( int vehicle, int tireId )
 		{
-			return Module.NewtonVehicleTireLostSideGrip( (NewtonJoint*)vehicle, tireId ) == 0 ? false : true;
+			return Module.NewtonVehicleTireLostSideGrip( (NewtonJoint*)vehicle, tireId ) != 0;
 		}
 
 		unsafe public bool VehicleTireLostTraction( int vehicle, int tireId )
 		{
-			return Module.NewtonVehicleTireLostTraction( (NewtonJoint*)vehicle, tireId ) == 0 ? false : true;
+			return Module.NewtonVehicleTireLostTraction( (NewtonJoint*)vehicle, tireId ) != 0;
 		}
 
 		unsafe public static int CreateRagDoll( int world )
